@@ -30,6 +30,14 @@ namespace UnityEngine
 		public static T Instantiate<T>(T original, Transform parent) where T : Object => Host.Clone(original, parent);
 		/// <summary>Destroys at the end of the frame, or once t seconds of game time have passed.</summary>
 		public static void Destroy(Object obj, float t = 0f) => Host.Destroy(obj, t);
+		/// <summary>The components of type T on active scene objects.</summary>
+		public static T[] FindObjectsOfType<T>() where T : Object
+		{
+			List<T> found = new List<T>();
+			foreach (GameObject go in Host.FindAll(g => true))
+				foreach (Component c in go.components) if (c is T t && !c.destroyed) found.Add(t);
+			return found.ToArray();
+		}
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
@@ -75,6 +83,7 @@ namespace UnityEngine
 				if (c is T t && !c.destroyed) return t;
 			return default;
 		}
+		public T[] GetComponents<T>() => components.FindAll(c => c is T && !c.destroyed).ConvertAll(c => (T)(object)c).ToArray();
 		public Component GetComponent(Type type)
 		{
 			foreach (Component c in components)
