@@ -222,6 +222,8 @@ public class GM_Home : MonoBehaviour
         }
 
         StartCoroutine(DiverCycle());
+        StartCoroutine(ShowLevelUI());
+        ShowLevelNumber();
 
     }
     /// <summary>
