@@ -15,7 +15,7 @@ public partial class Player
 	static readonly string[] languages = { "ChineseSimplified", "ChineseTraditional", "French", "German", "Italian", "Japanese", "Portuguese", "Russian", "Spanish", "Latin" };
 	static readonly int[] flipPrices = { 0, 2000, 5000, 10000, 20000 }, flipLevels = { 1, 15, 30, 50, 100 }, unlockSlots = { 0, 33, 34, 40, 41 };
 	static readonly int[] trailPrices = { 0, 3000, 6000, 9000 }, targetPrices = { 0, 5000 };
-	/// <summary>The board's edge, where the diver stands; the pool's water spans z -0.5 to 3.</summary>
+	/// <summary>The board's edge, where the diver stands; the pool's water spans z -0.5 to 3.2.</summary>
 	static readonly Vector3 board = new Vector3(0, 4, 1);
 
 	readonly List<GameObject> built = new List<GameObject>();
@@ -187,14 +187,14 @@ public partial class Player
 		GameObject p = Obj(name, null, active, "pool");
 		p.transform.position = new Vector3(0, -1, 0);
 		GameObject water = Obj("Water", p.transform, true, "water");
-		Box(water, new Vector3(0, -12.5f, 1.25f), new Vector3(3, 25, 3.5f), true);
+		Box(water, new Vector3(0, -12.5f, 1.35f), new Vector3(3, 25, 3.7f), true);
 		GameObject floor = Obj("PoolFloor", p.transform, true, "bottom");
-		Box(floor, new Vector3(0, -25.5f, 1.25f), new Vector3(3, 1, 3.5f));
+		Box(floor, new Vector3(0, -25.5f, 1.35f), new Vector3(3, 1, 3.7f));
 		GameObject ground = Obj("Ground", p.transform, true, "ground");
 		Box(ground, new Vector3(0, -0.5f, -10.5f), new Vector3(40, 1, 20));
-		Box(ground, new Vector3(0, -0.5f, 13f), new Vector3(40, 1, 20));
-		Box(ground, new Vector3(-11.5f, -0.5f, 1.25f), new Vector3(20, 1, 3.5f));
-		Box(ground, new Vector3(11.5f, -0.5f, 1.25f), new Vector3(20, 1, 3.5f));
+		Box(ground, new Vector3(0, -0.5f, 13.2f), new Vector3(40, 1, 20));
+		Box(ground, new Vector3(-11.5f, -0.5f, 1.35f), new Vector3(20, 1, 3.7f));
+		Box(ground, new Vector3(11.5f, -0.5f, 1.35f), new Vector3(20, 1, 3.7f));
 		if (!withDuck) return p;
 		Water w = water.AddComponent<Water>();
 		w.rd = water.AddComponent<MeshRenderer>();
@@ -207,7 +207,7 @@ public partial class Player
 		duck.rb.drag = 2;
 		Box(duckGo, new Vector3(0, 0.15f, 0), new Vector3(0.4f, 0.3f, 0.5f));
 		duck.zMin = -0.2f;
-		duck.zMax = 2.7f;
+		duck.zMax = 2.9f;
 		duck.targetPos = Obj("DuckTarget", p.transform).transform;
 		Obj("PoolDepth", p.transform).AddComponent<PoolDepth>();
 		return p;
@@ -416,7 +416,7 @@ public partial class Player
 				typeof(GM).GetField("goals_" + s + "_" + i).SetValue(gm, Goals(s, i - 1));
 		Obj("Tower").AddComponent<Tower>().GM = gm;
 		GameObject jumpOff = Obj("JumpOff", null, true, "jumpOff");
-		jumpOff.transform.position = board + new Vector3(0, 0.2f, 1.2f);
+		jumpOff.transform.position = board + new Vector3(0, 0.2f, 1.35f);
 		Box(jumpOff, Vector3.zero, new Vector3(2, 1.2f, 0.8f), true);
 		gm.locations = new GameObject[3];
 		string[] places = { "Park", "City", "Farm" };
