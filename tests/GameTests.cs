@@ -5,20 +5,6 @@ using Xunit;
 /// <summary>The start-up and game scene jobs, played through the player.</summary>
 public class GameTests
 {
-	/// <summary>A later launch straight into stage level-sub, the tutorial done.</summary>
-	static Session Stage(int level, int sub, params (string, object)[] more)
-	{
-		Session s = new Session();
-		foreach ((string key, object value) in more) s.Save(key, value);
-		return s.At("s0", ("level", level), ("sublevel", sub), ("tutorial_is_shown", true));
-	}
-
-	/// <summary>Crouch for hold seconds, jump, tuck a moment, open, and wait for the result.</summary>
-	static void Dive(Session s, float hold = 0.5f) =>
-		s.Do("wait 0.3", "press", "wait " + hold, "release", "wait 0.4", "press", "wait 0.3", "release", "wait 7");
-
-	static void Crash(Session s) => s.Do("wait 0.3", "press", "wait 2", "release", "wait 5");
-
 	[Fact]
 	public void FirstLaunchWritesTheDefaultsAndALaterLaunchResetsTheRing()
 	{
@@ -41,7 +27,7 @@ public class GameTests
 	[Fact]
 	public void SetUpPlacesTheSavedStageAndStartsStraightAway()
 	{
-		using Session s = Stage(7, 1, ("show_ring", -1));
+		using Session s = Session.Stage(7, 1, ("show_ring", -1));
 		s.Player.Wait(0.1f);
 		Transform pool = GameObject.FindGameObjectWithTag("pool").transform;
 		Assert.Equal("Pool3", pool.name);
@@ -65,8 +51,7 @@ public class GameTests
 	[InlineData(5, 3, "AB_firstDuckDepth", 0, -10)]
 	public void ThePoolFollowsTheLevelAndItsDepthTheSubLevel(int level, int sub, string flag, int pool, float y)
 	{
-		using Session s = new Session(flag == "" ? new string[0] : new[] { flag });
-		s.At("s0", ("level", level), ("sublevel", sub), ("tutorial_is_shown", true));
+		using Session s = Session.StageWith(flag == "" ? new string[0] : new[] { flag }, level, sub);
 		Assert.Equal(pool, s.GM.poolIndex);
 		Assert.Equal(y, GameObject.FindGameObjectWithTag("pool").transform.position.y);
 	}
@@ -79,7 +64,7 @@ public class GameTests
 	[InlineData(13, 6, "touchdown", 1f)]
 	public void EachStageTypeHasItsGoal(int level, int sub, string goal, float target)
 	{
-		using Session s = Stage(level, sub);
+		using Session s = Session.Stage(level, sub);
 		Assert.Single(s.GM.goals);
 		Assert.Equal((goal, target), (s.GM.goals[0].taskName, s.GM.goals[0].taskTargetValue));
 	}
@@ -87,34 +72,30 @@ public class GameTests
 	[Fact]
 	public void ARandomTargetIsSavedAndKeptForTheStage()
 	{
-		using Session s = Stage(10, 3, ("10-3_task_value", 7f));
+		using Session s = Session.Stage(10, 3, ("10-3_task_value", 7f));
 		Assert.Equal(("entry", 7f), (s.GM.goals[0].taskName, s.GM.goals[0].taskTargetValue));
-		s.Relaunch("s0");
-		float duckDepth = 0;
-		using (Session t = Stage(11, 2))
-		{
-			duckDepth = t.GM.goals[0].taskTargetValue;
-			Assert.InRange(duckDepth, 2, 5);
-			Assert.Equal(duckDepth, t.Load<float>("11-2_task_value"));
-		}
+		using Session t = Session.Stage(11, 2);
+		float duckDepth = t.GM.goals[0].taskTargetValue;
+		Assert.InRange(duckDepth, 2, 5);
+		Assert.Equal(duckDepth, t.Load<float>("11-2_task_value"));
 	}
 
 	[Fact]
 	public void MultitaskStagesPickASavedListBelowLevel13FromTheEasyOnes()
 	{
-		using Session s = Stage(12, 2);
+		using Session s = Session.Stage(12, 2);
 		int index = s.Load<int>("12-2");
 		Assert.InRange(index, 6, 7);
 		Assert.Same(index == 6 ? s.GM.goals_2_7 : s.GM.goals_2_8, s.GM.goals);
 		Assert.True(s.GM.goals.Length > 1);
-		using Session t = Stage(6, 3);
+		using Session t = Session.Stage(6, 3);
 		Assert.Same(t.GM.pool4_cs.tasks3, t.GM.goals);
 	}
 
 	[Fact]
 	public void PlayButtonSlidesTheStartScreenAwayAndShowsGoalsAndBanner()
 	{
-		using Session s = Stage(1, 1, ("show_start_screen", true));
+		using Session s = Session.Stage(1, 1, ("show_start_screen", true));
 		s.Player.Wait(0.5f);
 		Assert.Equal("LEVEL 1", s.Text("LevelCardTitle"));
 		Assert.True(s.GM.diver_cs.dontUpdate);
@@ -129,7 +110,7 @@ public class GameTests
 	[Fact]
 	public void APlainDiveShowsItsStatsAsTheyHappenAndScoresTheSumOfItsAwards()
 	{
-		using Session s = Stage(1, 1);
+		using Session s = Session.Stage(1, 1);
 		s.Do("wait 0.3", "press", "wait 0.5", "release", "wait 0.4", "press", "wait 0.3", "release", "wait 0.7");
 		Diver d = s.GM.diver_cs;
 		Assert.Equal("FLIPS\n<size=36>" + d.flipCount, s.Text("StatFlips"));
@@ -146,8 +127,8 @@ public class GameTests
 	[Fact]
 	public void HoldingFarTooLongCrashesOnTheGroundAndTriesAgain()
 	{
-		using Session s = Stage(1, 1);
-		Crash(s);
+		using Session s = Session.Stage(1, 1);
+		s.Crash();
 		Assert.StartsWith("TRY AGAIN", s.Text("Result"));
 		Assert.Equal(9, s.Load<int>("attempts"));
 		Assert.False(s.GM.diver_cs.diverBody.activeSelf);
@@ -172,8 +153,8 @@ public class GameTests
 	[InlineData(13, 6, 14, 1, true)]
 	public void AReachedGoalLevelsUpAndShowsTheStartScreenOnANewLevel(int level, int sub, int nextLevel, int nextSub, bool startScreen)
 	{
-		using Session s = Stage(level, sub, (level + "-" + sub + "_task_value", 2f), (level + "-" + sub + "_poolPosZ", 0f));
-		Dive(s);
+		using Session s = Session.Stage(level, sub, (level + "-" + sub + "_task_value", 2f), (level + "-" + sub + "_poolPosZ", 0f));
+		s.Dive();
 		Assert.StartsWith("<color=#00FF00>LEVEL UP!", s.Text("Result"));
 		Assert.Equal((nextLevel, nextSub), (s.Load<int>("level"), s.Load<int>("sublevel")));
 		Assert.Equal(startScreen, s.Load<bool>("show_start_screen"));
@@ -185,8 +166,8 @@ public class GameTests
 	[InlineData(1, 1, 1, 1)]
 	public void TheLastFailedAttemptLevelsDown(int level, int sub, int downLevel, int downSub)
 	{
-		using Session s = Stage(level, sub, ("attempts", 1));
-		Crash(s);
+		using Session s = Session.Stage(level, sub, ("attempts", 1));
+		s.Crash();
 		Assert.StartsWith("<color=#FF0073>LEVEL DOWN", s.Text("Result"));
 		Assert.Equal((downLevel, downSub, 10), (s.Load<int>("level"), s.Load<int>("sublevel"), s.Load<int>("attempts")));
 	}
@@ -194,8 +175,8 @@ public class GameTests
 	[Fact]
 	public void TheBonusDiveTouchesDown()
 	{
-		using Session s = Stage(13, 6);
-		Dive(s);
+		using Session s = Session.Stage(13, 6);
+		s.Dive();
 		Assert.Equal(1, s.GM.diver_cs.touchdown);
 		Assert.Equal("TOUCH DOWN\n+100", s.Text("AwardTouchdown"));
 	}
@@ -203,7 +184,7 @@ public class GameTests
 	[Fact]
 	public void HittingTheDuckDeadCentreIsAPerfectHitThatCarriesItDown()
 	{
-		using Session s = Stage(3, 1);
+		using Session s = Session.Stage(3, 1);
 		s.Do("wait 0.3", "press", "wait 0.5", "release", "wait 0.9");
 		Transform duck = GameObject.Find("Duck").transform;
 		duck.position = new Vector3(0, duck.position.y, BodyZ(s));
@@ -217,7 +198,7 @@ public class GameTests
 	[Fact]
 	public void DivingThroughTheRingAddsTheRingAward()
 	{
-		using Session s = Stage(7, 1, ("show_ring", -1), ("7-1_poolPosZ", 0f));
+		using Session s = Session.Stage(7, 1, ("show_ring", -1), ("7-1_poolPosZ", 0f));
 		s.Do("wait 0.3", "press", "wait 1.1", "release", "wait 0.5");
 		while (s.GM.diver_cs.transform.position.y > 1.5f) s.Player.Wait(0.02f);
 		Transform ring = GameObject.FindGameObjectWithTag("ring").transform;
@@ -236,7 +217,7 @@ public class GameTests
 	[InlineData(60, 0)]
 	public void TheEntryIsScoredByTheDiversAngle(float angle, int score)
 	{
-		using Session s = Stage(2, 1);
+		using Session s = Session.Stage(2, 1);
 		s.Do("wait 0.3", "press", "wait 0.3", "release", "wait 0.2");
 		Rigidbody rb = s.GM.diver_cs.rb;
 		rb.inertiaTensor = Vector3.one * 1e9f;

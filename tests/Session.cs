@@ -54,6 +54,23 @@ public sealed class Session : IDisposable
 		else SaveGame.Save(key, Convert.ToSingle(value));
 	}
 
+	/// <summary>A later launch straight into stage level-sub, the tutorial done.</summary>
+	public static Session Stage(int level, int sub, params (string, object)[] more) => StageWith(new string[0], level, sub, more);
+
+	public static Session StageWith(string[] flags, int level, int sub, params (string, object)[] more)
+	{
+		Session s = new Session(flags);
+		foreach ((string key, object value) in more) s.Save(key, value);
+		return s.At("s0", ("level", level), ("sublevel", sub), ("tutorial_is_shown", true));
+	}
+
+	/// <summary>Crouch for hold seconds, jump, tuck a moment, open, and wait for the result.</summary>
+	public void Dive(float hold = 0.5f) =>
+		Do("wait 0.3", "press", "wait " + hold, "release", "wait 0.4", "press", "wait 0.3", "release", "wait 7");
+
+	/// <summary>Holds far too long: the diver lands on the ground.</summary>
+	public void Crash() => Do("wait 0.3", "press", "wait 2", "release", "wait 5");
+
 	public T Load<T>(string key) => SaveGame.Load<T>(key);
 	public void Do(params string[] commands) { foreach (string c in commands) Player.Run(c); }
 	public string Text(string name) => GameObject.Find(name)?.GetComponent<TMPro.TMP_Text>()?.text;
