@@ -38,7 +38,6 @@ namespace DG.Tweening
 		public Tween SetUpdate(bool isIndependentUpdate) { unscaled = isIndependentUpdate; return this; }
 		public Tween OnUpdate(TweenCallback action) { onUpdate = action; return this; }
 		public Tween OnComplete(TweenCallback action) { onComplete = action; return this; }
-		public void Kill() => killed = true;
 
 		/// <summary>Advances by dt; true once the tween has ended.</summary>
 		internal bool Advance(float dt)

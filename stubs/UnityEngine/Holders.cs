@@ -14,7 +14,6 @@ namespace UnityEngine
 		public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
 		public Color GetColor(string n) => props.TryGetValue(n, out object v) ? (Color)v : Color.white;
 		public void SetColor(string n, Color c) => props[n] = c;
-		public Texture GetTexture(string n) => props.TryGetValue(n, out object v) ? (Texture)v : null;
 		public void SetTexture(string n, Texture t) => props[n] = t;
 		public Vector2 GetTextureOffset(string n) => props.TryGetValue(n + "_ST", out object v) ? (Vector2)v : Vector2.zero;
 		public void SetTextureOffset(string n, Vector2 offset) => props[n + "_ST"] = offset;
@@ -55,7 +54,7 @@ namespace UnityEngine
 
 	public class TrailRenderer : Renderer
 	{
-		public Color startColor = Color.white, endColor = Color.white;
+		public Color startColor = Color.white;
 	}
 
 	public class Camera : Behaviour

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+	public enum ForceMode { Force, Impulse }
 
 	public class Collider : Component
 	{
@@ -44,8 +44,6 @@ namespace UnityEngine
 		public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force)
 		{
 			if (mode == ForceMode.Impulse) velocity += f / mass;
-			else if (mode == ForceMode.VelocityChange) velocity += f;
-			else if (mode == ForceMode.Acceleration) force += f * mass;
 			else force += f;
 		}
 
@@ -53,7 +51,6 @@ namespace UnityEngine
 		{
 			Vector3 a = new Vector3(t.x / inertiaTensor.x, t.y / inertiaTensor.y, t.z / inertiaTensor.z);
 			if (mode == ForceMode.Impulse) angularVelocity += a;
-			else if (mode == ForceMode.VelocityChange) angularVelocity += t;
 			else torque += t;
 		}
 	}
