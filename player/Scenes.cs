@@ -205,9 +205,9 @@ public partial class Player
 		Duck duck = duckGo.AddComponent<Duck>();
 		duck.rb = duckGo.AddComponent<Rigidbody>();
 		duck.rb.drag = 2;
-		Box(duckGo, new Vector3(0, 0.15f, 0), new Vector3(0.4f, 0.3f, 0.5f));
-		duck.zMin = -0.2f;
-		duck.zMax = 2.9f;
+		Box(duckGo, new Vector3(0, 0.15f, 0), new Vector3(0.4f, 0.3f, 0.9f));
+		duck.zMin = 0;
+		duck.zMax = 2.7f;
 		duck.targetPos = Obj("DuckTarget", p.transform).transform;
 		Obj("PoolDepth", p.transform).AddComponent<PoolDepth>();
 		return p;
@@ -436,7 +436,13 @@ public partial class Player
 		{
 			GameObject ring = Obj("Ring" + i, null, true, "ring");
 			ring.AddComponent<Ring>();
+			// The opening is a trigger; the solid rim around it crashes a diver that hits it.
 			Box(ring, Vector3.zero, new Vector3(1.2f, 0.2f, 1.2f), true);
+			for (int side = -1; side <= 1; side += 2)
+			{
+				Box(ring, new Vector3(0.7f * side, 0, 0), new Vector3(0.2f, 0.2f, 1.6f));
+				Box(ring, new Vector3(0, 0, 0.7f * side), new Vector3(1.2f, 0.2f, 0.2f));
+			}
 			gm.rings[i] = Host.MakePrefab(ring);
 		}
 		gm.trailColor = Mat("trail");
@@ -492,7 +498,10 @@ public partial class Player
 		cam.deltaX = 6;
 		cam.deltaY = 1;
 		cam.underwater = Obj("UnderwaterOverlay", null, false);
-		cam.underwater.AddComponent<Underwater>().mat = Mat("underwater");
+		Underwater uw = cam.underwater.AddComponent<Underwater>();
+		uw.mat = Mat("underwater");
+		uw.animSpeedX = 0.02f;
+		uw.animSpeedY = 0.05f;
 
 		TestAppPanel(gm, cam);
 	}
@@ -660,7 +669,9 @@ public partial class Player
 		GameObject pool = PoolObject("Pool", false, true);
 		pool.AddComponent<Pool>().enabled = false;
 		Transform pivot = Obj("DiverHome").transform;
-		pivot.position = board;
+		// Half a metre further out than the game's board, so that the handstand, which falls back
+		// towards the tower, still clears the pool's near edge.
+		pivot.position = board + new Vector3(0, 0, 0.5f);
 		Rigidbody rb = Diver(pivot, out BoxCollider col, out GameObject body, out Animator animator, out Transform top, out Transform bottom, out GameObject demolition, out Rigidbody[] pieces);
 		Diver_Home diver = rb.gameObject.AddComponent<Diver_Home>();
 		diver.rb = rb; diver.col = col; diver.diverBody = body; diver.animator = animator; diver.girlPivot = pivot;
@@ -673,7 +684,7 @@ public partial class Player
 		gm.cam_cs = camGo.AddComponent<Cam_Home>();
 		gm.cam_cs.offset = new Vector3(6, 1, 0);
 		gm.levelText = Label("LevelText");
-		gm.lastAttemptText = Label("Banner", null, "", false);
+		gm.lastAttemptText = Label("Banner", null, "LAST ATTEMPT", false);
 		gm.levelUI = Rect("LevelCard", null);
 		gm.levelUIIcon = Ui("LevelIcon", gm.levelUI).AddComponent<Image>();
 		gm.levelUIIcons = Sprites(6, "LevelIcon");

@@ -208,6 +208,32 @@ public class GameTests
 		Assert.Contains("LORD OF\nTHE RINGS\n\n+200", s.Text("Result"));
 	}
 
+	[Fact]
+	public void TheRingsRimCrashesTheDiverAndTheDucksEndIsAPlainHit()
+	{
+		using (Session s = Session.Stage(7, 1, ("show_ring", -1), ("7-1_poolPosZ", 0f)))
+		{
+			s.Do("wait 0.3", "press", "wait 1.1", "release", "wait 0.5");
+			while (s.GM.diver_cs.transform.position.y > 1.5f) s.Player.Wait(0.02f);
+			Transform ring = GameObject.FindGameObjectWithTag("ring").transform;
+			ring.DOKill();
+			ring.position = new Vector3(0, ring.position.y, BodyZ(s) - 0.875f);
+			s.Do("wait 7");
+			Assert.True(s.GM.diver_cs.demolition.activeSelf);
+			Assert.StartsWith("TRY AGAIN\n\n<size=50%>SCORE", s.Text("Result"));
+		}
+		using (Session s = Session.Stage(3, 1))
+		{
+			s.Do("wait 0.3", "press", "wait 0.5", "release", "wait 0.9");
+			Transform duck = GameObject.Find("Duck").transform;
+			duck.position = new Vector3(0, duck.position.y, BodyZ(s) + 0.45f);
+			s.Do("wait 6");
+			Assert.Equal((1, 0), (s.GM.diver_cs.ducksHit, s.GM.diver_cs.ducksHitPerfect));
+			Assert.NotSame(s.GM.diver_cs.transform, duck.parent);
+			Assert.True(GameObject.Find("AwardDuckHit").activeSelf);
+		}
+	}
+
 	[Theory]
 	[InlineData(2, 10)]
 	[InlineData(6, 9)]

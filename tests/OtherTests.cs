@@ -13,18 +13,17 @@ public class OtherTests
 		Assert.Equal(("LEVEL   3-2", "LEVEL 3", "HIT THE DUCK"), (s.Text("Banner"), s.Text("LevelCardTitle"), s.Text("LevelCardGoal")));
 		GM_Home gm = s.Find<GM_Home>("GM_Home");
 		Cam_Home cam = s.Find<Cam_Home>("Main Camera");
-		Diver_Home first = gm.diver_cs;
-		Assert.Same(first.transform, cam.target);
-		Assert.True(gm.handStand);
-		s.Do("wait 5.5");
-		Assert.True(first.isUnderwater);
-		Assert.True(gm.splashPS.isPlaying);
-		s.Do("wait 0.6");
-		Assert.True(first == null);
-		Assert.Same(gm.diver_cs.transform, cam.target);
-		Assert.True(gm.frontFlip && !gm.handStand);
-		s.Do("wait 6");
-		Assert.False(gm.frontFlip || gm.handStand);
+		foreach ((bool frontFlip, bool handStand) in new[] { (false, true), (true, false), (false, false) })
+		{
+			Diver_Home diver = gm.diver_cs;
+			Assert.Same(diver.transform, cam.target);
+			Assert.Equal((frontFlip, handStand), (gm.frontFlip, gm.handStand));
+			s.Do("wait 5.5");
+			Assert.True(diver.isUnderwater && !diver.demolition.activeSelf);
+			Assert.True(gm.splashPS.isPlaying);
+			s.Do("wait 0.6");
+			Assert.True(diver == null);
+		}
 	}
 
 	[Theory]
