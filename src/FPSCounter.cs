@@ -18,8 +18,8 @@ public class FPSCounter : MonoBehaviour
 	void Update()
 	{
 		timeleft -= Time.deltaTime;
-		// Adds instant frames per second scaled by timeScale, so a paused game reads 0.
-		accum += Time.timeScale / Time.deltaTime;
+		// Adds instant frames per second scaled by timeScale; a paused frame (deltaTime 0) adds 0.
+		accum += Time.deltaTime > 0 ? Time.timeScale / Time.deltaTime : 0;
 		++frames;
 		
 		// Shows the mean over about 0.5 s, then resets.

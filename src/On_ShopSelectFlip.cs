@@ -48,21 +48,9 @@ public class On_ShopSelectFlip : MonoBehaviour
 
                 if (!isBought)
                 {
-                    // The saved score drops at once; the tween below only animates the displayed
-                    // total to the same value.
-                    SaveGame.Save("score", GM.scoreTotal - price);
+                    // The total drops and is saved at once; ChangeScore only animates the label.
+                    GM.ChangeScore(-price);
                     SaveGame.Save("flip_" + flipIndex + "_bought", true);
-
-                    // animate score text
-                    DOTween.To(() => {
-                        return GM.scoreTotal;
-                    }, x => {
-                        GM.scoreTotal = x;
-                    }, GM.scoreTotal - price, 0.75f)
-                    .OnUpdate(() => {
-        
-                        GM.scoreText.text = "" + GM.scoreTotal;
-                    });
 
                     // Marked owned so a later tap on this flip never charges again.
                     isBought = true;

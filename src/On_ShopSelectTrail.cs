@@ -46,21 +46,9 @@ public class On_ShopSelectTrail : MonoBehaviour
 
                 if (!isBought)
                 {
-                    // Saved score drops now; the tween only brings the shown total down over 0.75
-                    // s.
-                    SaveGame.Save("score", GM.scoreTotal - price);
+                    // The total drops and is saved at once; ChangeScore only animates the label.
+                    GM.ChangeScore(-price);
                     SaveGame.Save("trail_" + trailIndex + "_bought", true);
-
-                    // animate score text
-                    DOTween.To(() => {
-                        return GM.scoreTotal;
-                    }, x => {
-                        GM.scoreTotal = x;
-                    }, GM.scoreTotal - price, 0.75f)
-                    .OnUpdate(() => {
-        
-                        GM.scoreText.text = "" + GM.scoreTotal;
-                    });
 
                     // Stops a second charge if the trail is picked again later.
                     isBought = true;

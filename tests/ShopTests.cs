@@ -40,7 +40,7 @@ public class ShopTests
 	public void ABoughtTrailIsChargedOnceAndUsedAtTheNextSetUp()
 	{
 		using Session s = Shop(7000);
-		s.Do("click ShopTrail2", "wait 1");
+		s.Do("click ShopTrail2", "wait 2");
 		Assert.Equal((2, 4000, true), (s.Load<int>("trail"), s.Load<int>("score"), s.Load<bool>("trail_2_bought")));
 		Assert.Equal("4000", s.Text("ScoreText"));
 		Assert.True(Check("ShopTrail2").activeSelf);
@@ -51,6 +51,15 @@ public class ShopTests
 		Assert.Equal(2, s.GM.trailIndex);
 		Assert.True(s.GM.diver_cs.trailsPS[0].gameObject.activeSelf);
 		Assert.Same(s.GM.diver_cs.trailsPSMats[0], s.GM.diver_cs.trailsPS[0].GetComponent<ParticleSystemRenderer>().sharedMaterial);
+	}
+
+	[Fact]
+	public void AQuickSecondPurchaseIsPricedFromWhatTheFirstLeft()
+	{
+		using Session s = Shop(7000);
+		s.Do("click ShopTrail3", "click ShopTrail2", "wait 2");
+		Assert.Equal((3, 1000, false), (s.Load<int>("trail"), s.Load<int>("score"), s.Load<bool>("trail_2_bought")));
+		Assert.Equal("1000", s.Text("ScoreText"));
 	}
 
 	[Fact]
