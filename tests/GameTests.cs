@@ -181,16 +181,36 @@ public class GameTests
 		Assert.Equal("TOUCH DOWN\n+100", s.Text("AwardTouchdown"));
 	}
 
+	/// <summary>Dives at 3-1 with the duck moved under the diver's body, offset on z, and waits for the result.</summary>
+	static Session DiveOntoDuck(float offset)
+	{
+		Session s = Session.Stage(3, 1);
+		s.Do("wait 0.3", "press", "wait 0.5", "release", "wait 0.9");
+		Transform duck = GameObject.Find("Duck").transform;
+		duck.position = new Vector3(0, duck.position.y, BodyZ(s) + offset);
+		s.Do("wait 6");
+		return s;
+	}
+
+	/// <summary>Dives at 7-1 with the ring stopped under the diver's body, its centre offset on z, and waits for the result.</summary>
+	static Session DiveThroughRing(float offset)
+	{
+		Session s = Session.Stage(7, 1, ("show_ring", -1), ("7-1_poolPosZ", 0f));
+		s.Do("wait 0.3", "press", "wait 1.1", "release", "wait 0.5");
+		while (s.GM.diver_cs.transform.position.y > 1.5f) s.Player.Wait(0.02f);
+		Transform ring = GameObject.FindGameObjectWithTag("ring").transform;
+		ring.DOKill();
+		ring.position = new Vector3(0, ring.position.y, BodyZ(s) + offset);
+		s.Do("wait 7");
+		return s;
+	}
+
 	[Fact]
 	public void HittingTheDuckDeadCentreIsAPerfectHitThatCarriesItDown()
 	{
-		using Session s = Session.Stage(3, 1);
-		s.Do("wait 0.3", "press", "wait 0.5", "release", "wait 0.9");
-		Transform duck = GameObject.Find("Duck").transform;
-		duck.position = new Vector3(0, duck.position.y, BodyZ(s));
-		s.Do("wait 6");
+		using Session s = DiveOntoDuck(0);
 		Assert.Equal((1, 1), (s.GM.diver_cs.ducksHit, s.GM.diver_cs.ducksHitPerfect));
-		Assert.Same(s.GM.diver_cs.transform, duck.parent);
+		Assert.Same(s.GM.diver_cs.transform, GameObject.Find("Duck").transform.parent);
 		Assert.True(GameObject.Find("AwardPerfectDuckHit").activeSelf);
 		Assert.StartsWith("<color=#00FF00>LEVEL UP!", s.Text("Result"));
 	}
@@ -198,38 +218,22 @@ public class GameTests
 	[Fact]
 	public void DivingThroughTheRingAddsTheRingAward()
 	{
-		using Session s = Session.Stage(7, 1, ("show_ring", -1), ("7-1_poolPosZ", 0f));
-		s.Do("wait 0.3", "press", "wait 1.1", "release", "wait 0.5");
-		while (s.GM.diver_cs.transform.position.y > 1.5f) s.Player.Wait(0.02f);
-		Transform ring = GameObject.FindGameObjectWithTag("ring").transform;
-		ring.DOKill();
-		ring.position = new Vector3(0, ring.position.y, BodyZ(s));
-		s.Do("wait 7");
+		using Session s = DiveThroughRing(0);
 		Assert.Contains("LORD OF\nTHE RINGS\n\n+200", s.Text("Result"));
 	}
 
 	[Fact]
 	public void TheRingsRimCrashesTheDiverAndTheDucksEndIsAPlainHit()
 	{
-		using (Session s = Session.Stage(7, 1, ("show_ring", -1), ("7-1_poolPosZ", 0f)))
+		using (Session s = DiveThroughRing(-0.875f))
 		{
-			s.Do("wait 0.3", "press", "wait 1.1", "release", "wait 0.5");
-			while (s.GM.diver_cs.transform.position.y > 1.5f) s.Player.Wait(0.02f);
-			Transform ring = GameObject.FindGameObjectWithTag("ring").transform;
-			ring.DOKill();
-			ring.position = new Vector3(0, ring.position.y, BodyZ(s) - 0.875f);
-			s.Do("wait 7");
 			Assert.True(s.GM.diver_cs.demolition.activeSelf);
 			Assert.StartsWith("TRY AGAIN\n\n<size=50%>SCORE", s.Text("Result"));
 		}
-		using (Session s = Session.Stage(3, 1))
+		using (Session s = DiveOntoDuck(0.45f))
 		{
-			s.Do("wait 0.3", "press", "wait 0.5", "release", "wait 0.9");
-			Transform duck = GameObject.Find("Duck").transform;
-			duck.position = new Vector3(0, duck.position.y, BodyZ(s) + 0.45f);
-			s.Do("wait 6");
 			Assert.Equal((1, 0), (s.GM.diver_cs.ducksHit, s.GM.diver_cs.ducksHitPerfect));
-			Assert.NotSame(s.GM.diver_cs.transform, duck.parent);
+			Assert.NotSame(s.GM.diver_cs.transform, GameObject.Find("Duck").transform.parent);
 			Assert.True(GameObject.Find("AwardDuckHit").activeSelf);
 		}
 	}
