@@ -550,7 +550,7 @@ public class Diver : MonoBehaviour
 
 				foreach (Rigidbody rb in rbs)
 				{
-					rb.AddForce(new Vector3(Random.Range(-1, 1), Random.Range(-1f, -0.1f), Random.Range(-1, 1)), ForceMode.Impulse);
+					rb.AddForce(new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, -0.1f), Random.Range(-1f, 1f)), ForceMode.Impulse);
 				}
 
 				if (isUnderwater)

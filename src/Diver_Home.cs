@@ -308,9 +308,8 @@ public class Diver_Home : MonoBehaviour
 
 				demolition.transform.parent = null;
 				demolition.SetActive(true);
-				// The Random.Range int overload excludes the max, so x and z are only -1 or 0.
 				foreach(Rigidbody rb in rbs)
-				rb.AddForce(new Vector3(Random.Range(-1, 1), Random.Range(-1f, -0.1f), Random.Range(-1, 1)), ForceMode.Impulse);
+				rb.AddForce(new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, -0.1f), Random.Range(-1f, 1f)), ForceMode.Impulse);
 
 				if(GM.soundIsOn)
 					GM.death.Play();

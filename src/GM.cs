@@ -1217,8 +1217,9 @@ public class GM : MonoBehaviour
 		// level down
 		else if (attempts == 0) {
 			// Losing all attempts at sub level 1 goes back to the previous level's sub level 5. At
-			// level 1, sub level 1 only the attempts are reset.
-			if (subLevel > 1) {
+			// level 1, sub level 1 only the attempts are reset; so does the tutorial, which runs at
+			// 1-1 with its sub level set to 3.
+			if (subLevel > 1 && !showTutorial) {
 				SaveGame.Save<int>("sublevel", subLevel - 1);
 			}
 			else {
@@ -1388,7 +1389,10 @@ public class GM : MonoBehaviour
 			SaveGame.Save<bool>("show_start_screen", true);
 		}
 		
-		psNewLevel.Play();
+		// The level card destroys psNewLevel 5 seconds after it shows.
+		if (psNewLevel != null) {
+			psNewLevel.Play();
+		}
 
 		if (soundIsOn) {
 			levelUp.Play();

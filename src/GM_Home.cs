@@ -240,9 +240,10 @@ public class GM_Home : MonoBehaviour
             ringHome.DOKill();
             ringHome.position = new Vector3(-3.2f, -4f, 3.46f);
             ringHome.DOMoveX(3f, 7.5f);
-            // The Diver_Home component sits on the prefab's first child, so destroying
-            // diver_cs.gameObject later removes only that child, not the spawned root.
-            diver_cs = Instantiate(diverPrefab).GetChild(0).gameObject.GetComponent<Diver_Home>();
+            // The Diver_Home component sits on the prefab's first child and leaves the spawned root
+            // at the jump, so both are destroyed at the end of the cycle.
+            var _root = Instantiate(diverPrefab);
+            diver_cs = _root.GetChild(0).gameObject.GetComponent<Diver_Home>();
             cam_cs.target = diver_cs.transform;
 
             // Waits one frame after Instantiate so the new diver's Start runs before its body is
@@ -288,6 +289,7 @@ public class GM_Home : MonoBehaviour
 
             yield return new WaitForSeconds(6);
 
+            Destroy(_root.gameObject);
             Destroy(diver_cs.gameObject);
             diver_cs = null;
             _counter++;
@@ -303,11 +305,11 @@ public class GM_Home : MonoBehaviour
     {
         water.DOKill();
         water.DOShakeScale(5f,.5f, 10, 90f, true);
-        // spPos is a copied Vector3 that is never written back, so the particle system stays where
-        // it was placed.
+        // The splash moves under the diver, keeping its own height.
         var spPos = splashPS.transform.position;
         spPos.x = diver_cs.transform.position.x;
         spPos.z = diver_cs.transform.position.z;
+        splashPS.transform.position = spPos;
         splashPS.Play();
     }
     IEnumerator TestApp()

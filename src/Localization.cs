@@ -380,7 +380,7 @@ public class Localization : MonoBehaviour
         japanese[11] = "リリースして宙返りを停止します";
         japanese[4] = "最後の試行";
         japanese[0] = "パープルダイバー";
-        japanese[1] = "レベルアップ";
+        japanese[1] = "レベル";
         japanese[2] = "チュートリアル";
         japanese[3] = "試行数";
         japanese[18] = "duck\ndepth";

@@ -99,7 +99,7 @@ public class Spectator : MonoBehaviour
             foreach (var rb in rbs)
             {
                 // The y push is always downward, between -1 and -0.1.
-                rb.AddForce(new Vector3(Random.Range(-1, 1), Random.Range(-1.0f, -0.1f), Random.Range(-1, 1)), ForceMode.Impulse);
+                rb.AddForce(new Vector3(Random.Range(-1f, 1f), Random.Range(-1.0f, -0.1f), Random.Range(-1f, 1f)), ForceMode.Impulse);
             }
         }
     }

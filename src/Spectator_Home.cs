@@ -52,7 +52,7 @@ public class Spectator_Home : MonoBehaviour
 
             foreach (var rb in rbs)
             {
-                rb.AddForce(new Vector3(Random.Range(-1, 1), Random.Range(-1.0f, -0.1f), Random.Range(-1, 1)), ForceMode.Impulse);
+                rb.AddForce(new Vector3(Random.Range(-1f, 1f), Random.Range(-1.0f, -0.1f), Random.Range(-1f, 1f)), ForceMode.Impulse);
             }
         }
     }

@@ -221,24 +221,26 @@ public class TestApp : MonoBehaviour
             GM.ta_button.DOAnchorPosX(-80f, 0f);
             testAppUI.GetComponent<RectTransform>().DOAnchorPosX(0f, 0f);
 
-            // Hiding also turns off in-world goal texts and star renderers, not just canvas items.
-            foreach (TextMeshPro tm in GM.goalsText)
-            {
-                tm.gameObject.SetActive(false);
-            }
-
-            foreach (Transform _tr in GM.starBorders)
-            {
-                _tr.GetComponent<Renderer>().enabled = false;
-            }
-
-            foreach (GameObject _go in GM.stars)
-            {
-                _go.GetComponent<Renderer>().enabled = false;
-            }
-
             SaveGame.Save<bool>("ta_hide_ui", true);
 
+        }
+
+        // Hiding also turns off in-world goal texts and star renderers, not just canvas items, and
+        // showing turns them back on. The goal texts are disabled rather than deactivated, so the
+        // goals in use stay the ones that show again.
+        foreach (TextMeshPro tm in GM.goalsText)
+        {
+            tm.enabled = _show;
+        }
+
+        foreach (Transform _tr in GM.starBorders)
+        {
+            _tr.GetComponent<Renderer>().enabled = _show;
+        }
+
+        foreach (GameObject _go in GM.stars)
+        {
+            _go.GetComponent<Renderer>().enabled = _show;
         }
         
     }
@@ -297,6 +299,7 @@ public class TestApp : MonoBehaviour
         }
 
         colorPicker.SetActive(true);
+        picker.onValueChanged.RemoveListener(ChangeColor);
         picker.CurrentColor = mats[_index].color;
         picker.onValueChanged.AddListener(ChangeColor);
     }

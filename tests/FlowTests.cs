@@ -60,6 +60,10 @@ public class FlowTests
 		Assert.True(s.Printed("VoodooSauce.ShowRewardedVideo"));
 		Assert.Equal("LEVEL UP!", s.Text("GameOverLabel"));
 		Assert.Equal((2, 2, 10), (s.Load<int>("level"), s.Load<int>("sublevel"), s.Load<int>("attempts")));
+		// The level card's particles are gone by then.
+		using Session t = Session.Stage(2, 1, ("show_start_screen", true));
+		t.Do("wait 3", "click ButtonPlay", "wait 30", "press", "wait 2", "release", "wait 1.6", "click ButtonSkipLevel");
+		Assert.Equal((2, 2), (t.Load<int>("level"), t.Load<int>("sublevel")));
 	}
 
 	[Fact]
@@ -93,6 +97,7 @@ public class FlowTests
 		Assert.NotNull(GameObject.Find("PausePanel"));
 		s.Do("click ButtonContinue", "wait 0.5");
 		Assert.Equal(1f, Time.timeScale);
+		Assert.Matches(@"^\d+\.\d\d$", s.Text("FPSText"));
 		Assert.NotNull(GameObject.Find("ButtonPause"));
 		Assert.Null(GameObject.Find("PausePanel"));
 	}

@@ -16,13 +16,14 @@ public class OtherTests
 		foreach ((bool frontFlip, bool handStand) in new[] { (false, true), (true, false), (false, false) })
 		{
 			Diver_Home diver = gm.diver_cs;
+			Transform root = diver.transform.parent;
 			Assert.Same(diver.transform, cam.target);
 			Assert.Equal((frontFlip, handStand), (gm.frontFlip, gm.handStand));
 			s.Do("wait 5.5");
 			Assert.True(diver.isUnderwater && !diver.demolition.activeSelf);
 			Assert.True(gm.splashPS.isPlaying);
 			s.Do("wait 0.6");
-			Assert.True(diver == null);
+			Assert.True(diver == null && root == null);
 		}
 	}
 
@@ -76,7 +77,8 @@ public class OtherTests
 		s.Do("click ButtonCoins");
 		Assert.Equal(100000, s.Load<int>("score"));
 		Assert.Null(GameObject.Find("ButtonCoins"));
-		s.Do("click ButtonCloseTestApp", "click ButtonPlay", "wait 1");
+		s.Do("click ButtonCloseTestApp", "click ButtonPlay", "wait 1", "click ButtonTestApp", "click ToggleUI false", "click ToggleUI true", "click ButtonCloseTestApp");
+		Assert.Equal((false, true, true), (s.GM.goalsText[0].gameObject.activeSelf, s.Player.Show().Exists(l => l.StartsWith("Goal1: ")), s.GM.stars[0].GetComponent<Renderer>().enabled));
 		s.Crash();
 		Assert.Equal((3.5f, true), (s.Load<float>("ta_cam_x"), s.Load<bool>("ta_floor_is_changed")));
 		s.Do("click ButtonTestApp", "click InputLevel 8", "click InputSublevel x", "click ButtonLoadLevel", "wait 0.1");

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
+	public class MissingReferenceException : System.Exception { public MissingReferenceException(string message) : base(message) { } }
 	public class Texture : Object { }
 	public class Sprite : Object { }
 
@@ -68,7 +69,8 @@ namespace UnityEngine
 		float rateOverDistance;
 		Vector3 shapeScale = Vector3.one;
 		public bool isPlaying { get; private set; }
-		public void Play() => isPlaying = true;
+		/// <summary>Throws on a destroyed system, as Unity's native call does.</summary>
+		public void Play() => isPlaying = destroyed ? throw new MissingReferenceException("The object of type 'ParticleSystem' has been destroyed but you are still trying to access it.") : true;
 		public void Stop() => isPlaying = false;
 		public MainModule main => new MainModule(this);
 		public EmissionModule emission => new EmissionModule(this);
