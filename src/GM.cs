@@ -1174,7 +1174,7 @@ public class GM : MonoBehaviour
 
 
 		// award 1
-		int complOpAwardScore = 0;
+		int firstTryAwardScore = 0;
 		if (goalReached) {
 			if (abtests_cs.AB_changeDiverColorOnWin) {
 				diver_cs.body_rd.materials[0].DOColor(Color.green, 2f);
@@ -1186,7 +1186,7 @@ public class GM : MonoBehaviour
 
             // A win on the first attempt adds a 50 point award.
             if (attempts == attemptsMax -1) {
-				complOpAwardScore = 50;
+				firstTryAwardScore = 50;
                 ShowAwards(4);
             }
             foreach (Transform starBorder in starBorders) {
@@ -1286,7 +1286,7 @@ public class GM : MonoBehaviour
 		                      diver_cs.touchdown * 100 +
 		                      diver_cs.ducksHit * 10 +
 		                      diver_cs.duck_cs.depth * -10 + (lordOfTheRings ? 200 : 0)) +
-		                     complOpAwardScore + (diver_cs.ducksHitPerfect*50));
+		                     firstTryAwardScore + (diver_cs.ducksHitPerfect*50));
         score += scoreFinished;
 
 		string lordOfTheRingsText = lordOfTheRings ? "<color=#00FF00>LORD OF\nTHE RINGS\n\n+200</color>\n\n\n" : "";

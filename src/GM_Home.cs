@@ -334,12 +334,12 @@ public class GM_Home : MonoBehaviour
         }
         if (SaveGame.Load<bool>("ta_hide_other_divers"))
         {
-            foreach (var _Diver in ta_otherDivers) _Diver.SetActive(false);
+            foreach (var ta_otherDiver in ta_otherDivers) ta_otherDiver.SetActive(false);
             testApp_cs.checkBoxes[2].isOn = false;
         }
         if (SaveGame.Load<bool>("ta_hide_spectators"))
         {
-            foreach (var _Spect in ta_spectators) _Spect.SetActive(false);
+            foreach (var ta_spectator in ta_spectators) ta_spectator.SetActive(false);
             testApp_cs.checkBoxes[3].isOn = false;
         }
         if (SaveGame.Load<bool>("ta_hide_ui"))
@@ -494,8 +494,8 @@ public class GM_Home : MonoBehaviour
             
             // Index of the previous level's theme on the six-step cycle: level 7 gives 7 % 6 = 1,
             // then 0, so "MULTITASK"; level 6 gives 0, then 5.
-            var levelCrap = level % 6;
-            levelCrap = levelCrap == 0 ? 5 : levelCrap - 1;
+            var localLevel = level % 6;
+            localLevel = localLevel == 0 ? 5 : localLevel - 1;
             
             string _txt = "";
             playButton.gameObject.SetActive(false);
@@ -505,29 +505,29 @@ public class GM_Home : MonoBehaviour
             }
 
             // levelUIIcons must hold at least 6 sprites, one per theme index 0 to 5.
-            levelUIIcon.sprite = levelUIIcons[levelCrap];
+            levelUIIcon.sprite = levelUIIcons[localLevel];
             
-            if(levelCrap == 1)
+            if(localLevel == 1)
             {
                 _txt = "GAIN DEPTH";
             }
-            else if (levelCrap == 2)
+            else if (localLevel == 2)
             {
                 _txt = "FLIPS";
             }
-            else if (levelCrap == 3)
+            else if (localLevel == 3)
             {
                 _txt = "HIT THE DUCK";
             }
-            else if (levelCrap == 4)
+            else if (localLevel == 4)
             {
                 _txt = "ENTRY";
             }
-            else if (levelCrap == 5)
+            else if (localLevel == 5)
             {
                 _txt = "DUCK DEPTH";
             }
-            else if (levelCrap == 0)
+            else if (localLevel == 0)
             {
                 _txt = "MULTITASK";
             }
