@@ -205,7 +205,7 @@ public class Diver_Home : MonoBehaviour
 			
 			// Once floatUp is set, drag keeps falling by 1 per second until it reaches 0.75, even
 			// if the diver sinks again.
-			if(!(rb.velocity.y < 0f) || floatUp)
+			if(rb.velocity.y >= 0f || floatUp)
 			{
 				if(rb.drag > 0.75f)
 				{

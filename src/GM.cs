@@ -187,9 +187,7 @@ public class GM : MonoBehaviour
 		// traffic sound
 		if (soundIsOn)
 		{
-			float length = street.clip.length;
-			float randomValue = Random.Range(0f, length);
-			street.time = randomValue;
+			street.time = Random.Range(0f, street.clip.length);
 			street.Play();
 		}
 		

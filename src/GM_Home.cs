@@ -159,9 +159,7 @@ public class GM_Home : MonoBehaviour
         {
             // Starting the street loop at a random point keeps each visit from opening on the same
             // part of the clip.
-            var _length = street.clip.length;
-            var _randomStart = UnityEngine.Random.Range(0f,_length);
-            street.time = _randomStart;
+            street.time = Random.Range(0f, street.clip.length);
             street.Play();
         }
         // flipIndex is forced to 3 here, so only the handStand branch below can run and the saved
@@ -370,9 +368,9 @@ public class GM_Home : MonoBehaviour
     /// </summary>
     IEnumerator SpawnCars()
     {
-        var _car = Instantiate(cars[UnityEngine.Random.Range(0, cars.Length)]);
+        var _car = Instantiate(cars[Random.Range(0, cars.Length)]);
         _car.Rotate(0f, 90f, 0f);
-        _car.position = new Vector3(5f, pool_cs.transform.position.y, UnityEngine.Random.Range(19f,20f));
+        _car.position = new Vector3(5f, pool_cs.transform.position.y, Random.Range(19f,20f));
         _car.DOMoveX(60f, 5.5f);
         // Each car is destroyed after 11 seconds, which is past the end of its longest 11-second
         // move.
@@ -380,24 +378,24 @@ public class GM_Home : MonoBehaviour
 
         // The first pair starts at x = 5, mid-road, so traffic is already visible at once; later
         // cars enter from the ends.
-        var _car2 = Instantiate(cars[UnityEngine.Random.Range(0, cars.Length)]);
+        var _car2 = Instantiate(cars[Random.Range(0, cars.Length)]);
         _car2.Rotate(0f, -90f, 0f);
-        _car2.position = new Vector3(5f, pool_cs.transform.position.y, UnityEngine.Random.Range(-6.5f,-5.5f));
+        _car2.position = new Vector3(5f, pool_cs.transform.position.y, Random.Range(-6.5f,-5.5f));
         _car2.DOMoveX(-50f, 5.5f);
         Destroy(_car2.gameObject, 11);
 
         while (true)
         {
-            var _car3 = Instantiate(cars[UnityEngine.Random.Range(0, cars.Length)]);
+            var _car3 = Instantiate(cars[Random.Range(0, cars.Length)]);
             _car3.Rotate(0f, 90f, 0f);
-            _car3.position = new Vector3(-50f, pool_cs.transform.position.y, UnityEngine.Random.Range(19f,20f));
-            _car3.DOMoveX(60f, UnityEngine.Random.Range(10f,11f));
+            _car3.position = new Vector3(-50f, pool_cs.transform.position.y, Random.Range(19f,20f));
+            _car3.DOMoveX(60f, Random.Range(10f,11f));
             Destroy(_car3.gameObject, 11);
 
-            var _car4 = Instantiate(cars[UnityEngine.Random.Range(0, cars.Length)]);
+            var _car4 = Instantiate(cars[Random.Range(0, cars.Length)]);
             _car4.Rotate(0f, -90f, 0f);
-            _car4.position = new Vector3(60f, pool_cs.transform.position.y, UnityEngine.Random.Range(-6.5f,-5.5f));
-            _car4.DOMoveX(-50f, UnityEngine.Random.Range(10f,11f));
+            _car4.position = new Vector3(60f, pool_cs.transform.position.y, Random.Range(-6.5f,-5.5f));
+            _car4.DOMoveX(-50f, Random.Range(10f,11f));
             Destroy(_car4.gameObject, 11);
 
             // A new pair spawns every 2 seconds; wait_2 is reused to avoid allocating a new wait

@@ -665,7 +665,6 @@ public class Localization : MonoBehaviour
         // HashSet drops duplicates, so the printed length is the number of distinct characters,
         // not the input length.
         System.Collections.Generic.HashSet<char> uniqueChars = new System.Collections.Generic.HashSet<char>(input);
-        output = "";
         foreach (char c in uniqueChars) { output += c; }
         print("length: " + output.Length + "   out: " + output);
     }

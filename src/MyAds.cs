@@ -12,7 +12,7 @@ public class MyAds : MonoBehaviour //attach to empty object
     {
         // This keeps the object alive across scene loads so ad calls made from later scenes still
         // reach it.
-        DontDestroyOnLoad(this.gameObject);
+        DontDestroyOnLoad(gameObject);
         // For the first second, isTestApp is still false, so an ad requested in that window is
         // shown even in a test build.
         yield return new WaitForSeconds(1.0f);

@@ -48,7 +48,7 @@ public class Spectator : MonoBehaviour
             }
             else
             {
-                if (this.GM.poolIndex == 4 || this.GM.poolIndex == 5 || this.GM.poolIndex == 6 || this.GM.poolIndex == 7)
+                if (GM.poolIndex == 4 || GM.poolIndex == 5 || GM.poolIndex == 6 || GM.poolIndex == 7)
                 {
                     transform.position -= new Vector3(0f, 0f, 10f);
                     // This return skips the 180-degree turn below, so in this case the figure is
@@ -69,7 +69,7 @@ public class Spectator : MonoBehaviour
         {
             if (index == 2)
             {
-                if (this.GM.poolIndex == 4 || this.GM.poolIndex == 5 || this.GM.poolIndex == 6 || this.GM.poolIndex == 7)
+                if (GM.poolIndex == 4 || GM.poolIndex == 5 || GM.poolIndex == 6 || GM.poolIndex == 7)
                 {
                     transform.position -= new Vector3(0f, 0f, 10f);
 
@@ -94,7 +94,7 @@ public class Spectator : MonoBehaviour
             demolition.transform.parent = null;
             demolition.SetActive(true);
 
-            this.GM.death.Play();
+            GM.death.Play();
 
             foreach (var rb in rbs)
             {

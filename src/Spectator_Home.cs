@@ -48,7 +48,7 @@ public class Spectator_Home : MonoBehaviour
             demolition.transform.parent = null;
             demolition.SetActive(true);
 
-            this.GM.death.Play();
+            GM.death.Play();
 
             foreach (var rb in rbs)
             {

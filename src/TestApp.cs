@@ -306,28 +306,26 @@ public class TestApp : MonoBehaviour
 
     private void ChangeColor(Color color)
     {
-        Color _color = color;
-
         if (colorIndex == 10)
         {
             // Material 10 always keeps alpha 0.83, whatever alpha the picker gives.
-            _color.a = 0.83f;
+            color.a = 0.83f;
         }
 
-        mats[colorIndex].color = _color;
+        mats[colorIndex].color = color;
 
         // Indices 11 and 15 each lead a group of four materials that share one colour.
         if (colorIndex == 11)
         {
-            mats[12].color = _color;
-            mats[13].color = _color;
-            mats[14].color = _color;
+            mats[12].color = color;
+            mats[13].color = color;
+            mats[14].color = color;
         }
         else if (colorIndex == 15)
         {
-            mats[16].color = _color;
-            mats[17].color = _color;
-            mats[18].color = _color;
+            mats[16].color = color;
+            mats[17].color = color;
+            mats[18].color = color;
         }
 
         // Maps the material index back to its button: 15 to 12, 19 to 13, 20 to 14; any other
@@ -347,7 +345,7 @@ public class TestApp : MonoBehaviour
             _index = 14;
         }
 
-        colorButtons[_index].color = _color;
+        colorButtons[_index].color = color;
 
         // Only material 19 counts as the floor.
         if (colorIndex == 19)

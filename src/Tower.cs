@@ -11,13 +11,13 @@ public class Tower : MonoBehaviour
 
         // Sublevel 6 uses -50. Other sublevels above 1 drop 5 per step, e.g. sublevel 4 gives -15.
         // Sublevel 1 or lower stays at -1.
-        if (this.GM.subLevel == 6)
+        if (GM.subLevel == 6)
         {
             y = -50f;
         }
-        else if (this.GM.subLevel > 1)
+        else if (GM.subLevel > 1)
         {
-            y = -5f * (this.GM.subLevel - 1);
+            y = -5f * (GM.subLevel - 1);
         }
 
         transform.position = new Vector3(transform.position.x, y, transform.position.z);
