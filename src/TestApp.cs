@@ -56,14 +56,8 @@ public class TestApp : MonoBehaviour
 
     private Camera cam;
 
-    //===== S1
-
     private int level = 1;
     private int sublevel = 1;
-
-  
-
-    //=============
 
     // Start is called before the first frame update
     IEnumerator Start()

@@ -2,7 +2,7 @@ using DG.Tweening;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The start-up and game scene jobs, played through the player.</summary>
+/// <summary>Start-up and the game scene, played through the player.</summary>
 public class GameTests
 {
 	[Fact]

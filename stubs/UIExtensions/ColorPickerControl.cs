@@ -1,4 +1,4 @@
-// Stand-in for the Unity UI Extensions colour picker; compiled into Assembly-CSharp beside the first commit's
+// Stand-in for the Unity UI Extensions colour picker; compiled into Assembly-CSharp beside the game's
 // ColorChangedEvent, as the package's scripts are in Unity. Setting CurrentColor fires onValueChanged.
 namespace UnityEngine.UI.Extensions.ColorPicker
 {
